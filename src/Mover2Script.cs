@@ -242,7 +242,7 @@ public class Mover2Script : MonoBehaviour
             {
                 if (sprintEnergy > 0)
                 {
-                    if (Input.GetKey(KeyCode.LeftShift))
+                    if (Input.GetKey(KeyCode.RightShift))
                     {
                         sprint = true;
                         actualMoveSpeed = moveSpeed * 1.6f;
