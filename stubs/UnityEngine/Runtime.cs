@@ -79,7 +79,7 @@ namespace UnityEngine
             }
             foreach (var s in scripts.Where(s => s.started && Live(s))) Call(s, "Update");
             Triggers();
-            foreach (var s in Scripts().Where(s => s.started && Live(s))) Call(s, "LateUpdate");
+            foreach (var s in scripts.Where(s => s.started && Live(s))) Call(s, "LateUpdate");
             foreach (var o in Object.pendingDestroy.ToArray()) o?.End();
             Object.pendingDestroy.Clear();
             inFrame = false;
