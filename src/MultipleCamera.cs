@@ -28,13 +28,14 @@ public class MultipleCamera : MonoBehaviour
 
     void Start()
     {
-        // Removing inside an index loop skips the element after each removal, so two adjacent
-        // nulls need more than one pass. Update repeats this every frame.
+        // Drops the targets that are gone; the index steps back after each removal so that none
+        // is skipped. Update repeats this every frame.
         for(int i = 0; i < targets.Count; i++)
         {
             if(targets[i] == null)
             {
                 targets.Remove(targets[i]);
+                i--;
             }
         }
 
@@ -51,6 +52,7 @@ public class MultipleCamera : MonoBehaviour
             if (targets[i] == null)
             {
                 targets.Remove(targets[i]);
+                i--;
             }
         }
     }
