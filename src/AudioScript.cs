@@ -3,12 +3,12 @@ using UnityEngine;
 public class AudioScript : MonoBehaviour
 {
 
-    private AudioSource ass;
+    private AudioSource audioSource;
     public bool sfx;
 
     void Start()
     {
-       ass = GetComponent<AudioSource>(); 
+       audioSource = GetComponent<AudioSource>(); 
     }
     /// <summary>
     /// Music sources sink by one unit of volume per second while a scene fade is on, otherwise they
@@ -17,12 +17,12 @@ public class AudioScript : MonoBehaviour
     private void Update() {
         if (!sfx) {
             if (VolumeScript.volumeFading) {
-                ass.volume -= Time.deltaTime;
+                audioSource.volume -= Time.deltaTime;
             } else {
-                ass.volume = VolumeScript.volume;
+                audioSource.volume = VolumeScript.volume;
             }
         } else {
-            ass.volume = VolumeScript.sfxVolume;
+            audioSource.volume = VolumeScript.sfxVolume;
         }
     }
 

@@ -11,7 +11,7 @@ public class Hoofscript : MonoBehaviour
     private GameObject mainCamera;
     private Camera mc;
     public Vector3 positionOffset;
-    private Vector3 wtf = Vector3.zero;
+    private Vector3 velocity = Vector3.zero;
     private Vector3 mousePos;
     public GameObject rotatingObject;
     public GameObject rotatingObject2;
@@ -142,14 +142,14 @@ public class Hoofscript : MonoBehaviour
         {
             // The hoof stays still while grounded and only follows the mouse otherwise; the top
             // speed is 4 times the move speed.
-            transform.position = Vector3.SmoothDamp(transform.position, mousePos, ref wtf, 0.6f, actualMoveSpeed*4);
+            transform.position = Vector3.SmoothDamp(transform.position, mousePos, ref velocity, 0.6f, actualMoveSpeed*4);
         }
         shakeDelay -= Time.deltaTime;
 
         // Both parts tilt with the horizontal smoothing velocity, so the hoof leans into its
         // movement.
-        rotatingObject.transform.rotation = Quaternion.Euler(0, 0, wtf.x * 0.6f);
-        rotatingObject2.transform.rotation = Quaternion.Euler(0, 0, wtf.x * 0.6f);
+        rotatingObject.transform.rotation = Quaternion.Euler(0, 0, velocity.x * 0.6f);
+        rotatingObject2.transform.rotation = Quaternion.Euler(0, 0, velocity.x * 0.6f);
 
         // Maps charge 1 to 3 onto a 0 to 1 fill.
         i.fillAmount = (stompCharge-1)/2;

@@ -8,7 +8,7 @@ public class RoyaleCircle : MonoBehaviour
     //a minimum size that it will actually shrink towards
     float minSize = 2.4f;
     //used for smooth damp to actually get its not-linear movement
-    float wtf;
+    float velocity;
     float actualSize = 17;
     //bool to check if the circle is shrinking or not.
     bool shrinking = true;
@@ -39,7 +39,7 @@ public class RoyaleCircle : MonoBehaviour
         if(shrinking)
         {
             //smooth damp is the easiest way to do a non linear transition
-            actualSize = Mathf.SmoothDamp(actualSize, minSize, ref wtf, 14);
+            actualSize = Mathf.SmoothDamp(actualSize, minSize, ref velocity, 14);
             //once our size is found, we then apply it to our transform
             transform.localScale = new Vector3(actualSize, actualSize, actualSize);
 
@@ -61,7 +61,7 @@ public class RoyaleCircle : MonoBehaviour
         else
         {
             //this one still applies a non linear transition
-            actualSize = Mathf.SmoothDamp(actualSize, maxSize, ref wtf, 1);
+            actualSize = Mathf.SmoothDamp(actualSize, maxSize, ref velocity, 1);
             //velve tick is just telling us how much score velve is getting aka 0
             sc.velvetTick = 0;
             transform.localScale = new Vector3(actualSize, actualSize, actualSize);
