@@ -167,28 +167,28 @@ public class Mover2Script : MonoBehaviour
         
         if (!dead)
         {
-            float oleyPos = 0;
-            float velvePos = 0;
-            float sheepPos = 0;
+            float oleyY = 0;
+            float velveY = 0;
+            float sheepY = 0;
 
             if (fVelve != null) {
-                velvePos = fVelve.transform.position.y;
+                velveY = fVelve.transform.position.y;
             }
 
             if (fOley != null) {
-                oleyPos = fOley.transform.position.y;
+                oleyY = fOley.transform.position.y;
             }
 
             if (fSheep != null) {
-                sheepPos = fSheep.transform.position.y;
+                sheepY = fSheep.transform.position.y;
             }
 
             // Draw order follows screen height across the three markers: highest y is drawn
             // behind, lowest in front. Missing markers count as y 0.
-            if (Mathf.Max(velvePos, oleyPos, sheepPos) == oleyPos) 
+            if (Mathf.Max(velveY, oleyY, sheepY) == oleyY) 
             {
                 sr.sortingOrder = 1;
-            } else if (Mathf.Min(velvePos, oleyPos, sheepPos) == oleyPos) 
+            } else if (Mathf.Min(velveY, oleyY, sheepY) == oleyY) 
             {
                 sr.sortingOrder = 3;
             } else  
@@ -235,8 +235,8 @@ public class Mover2Script : MonoBehaviour
                 }
             }
 
-            Vector3 dir = cam.WorldToScreenPoint(transform.position);
-            dir = cam.ScreenToViewportPoint(dir);
+            Vector3 viewportPos = cam.WorldToScreenPoint(transform.position);
+            viewportPos = cam.ScreenToViewportPoint(viewportPos);
 
             if (canMove)
             {
@@ -306,19 +306,19 @@ public class Mover2Script : MonoBehaviour
         
             // Input moving toward the outer 20% of the viewport pushes the camera along with the
             // runner.
-            if (input.x >= 1 && dir.x > 0.8f)
+            if (input.x >= 1 && viewportPos.x > 0.8f)
             {
                 cs.pos += new Vector3(input.x, 0, 0) * actualMoveSpeed * Time.deltaTime;
             }
-            if (input.x <= -1 && dir.x < 0.2f)
+            if (input.x <= -1 && viewportPos.x < 0.2f)
             {
                 cs.pos += new Vector3(input.x, 0, 0) * actualMoveSpeed * Time.deltaTime;
             }
-            if (input.y >= 1 && dir.y > 0.8f)
+            if (input.y >= 1 && viewportPos.y > 0.8f)
             {
                 cs.pos += new Vector3(0, input.y, 0) * actualMoveSpeed * Time.deltaTime;
             }
-            if (input.y <= -1 && dir.y < 0.2f)
+            if (input.y <= -1 && viewportPos.y < 0.2f)
             {
                 cs.pos += new Vector3(0, input.y, 0) * actualMoveSpeed * Time.deltaTime;
             }

@@ -264,8 +264,8 @@ public class Mover3Script : MonoBehaviour
                 
             }
 
-            Vector3 pp = cam.WorldToScreenPoint(transform.position);
-            pp = cam.ScreenToViewportPoint(pp);
+            Vector3 viewportPos = cam.WorldToScreenPoint(transform.position);
+            viewportPos = cam.ScreenToViewportPoint(viewportPos);
 
             if (canMove)
             {
@@ -358,19 +358,19 @@ public class Mover3Script : MonoBehaviour
 
             // Near a screen edge (outer 20% of the viewport), the camera target is dragged along
             // in the direction of travel.
-            if (input.x >= 1 && pp.x > 0.8f)
+            if (input.x >= 1 && viewportPos.x > 0.8f)
             {
                 cs.pos += new Vector3(input.x, 0, 0) * actualMoveSpeed * Time.deltaTime;
             }
-            if(input.x <= -1 && pp.x < 0.2f)
+            if(input.x <= -1 && viewportPos.x < 0.2f)
             {
                 cs.pos += new Vector3(input.x, 0, 0) * actualMoveSpeed * Time.deltaTime;
             }
-            if(input.y >= 1 && pp.y > 0.8f)
+            if(input.y >= 1 && viewportPos.y > 0.8f)
             {
                 cs.pos += new Vector3(0, input.y, 0) * actualMoveSpeed * Time.deltaTime;
             }
-            if(input.y <= -1 && pp.y < 0.2f)
+            if(input.y <= -1 && viewportPos.y < 0.2f)
             {
                 cs.pos += new Vector3(0, input.y, 0) * actualMoveSpeed * Time.deltaTime;
             }

@@ -252,8 +252,8 @@ public class MoverScript : MonoBehaviour
                 
             }
 
-            Vector3 pp = cam.WorldToScreenPoint(transform.position);
-            pp = cam.ScreenToViewportPoint(pp);
+            Vector3 viewportPos = cam.WorldToScreenPoint(transform.position);
+            viewportPos = cam.ScreenToViewportPoint(viewportPos);
 
             if(canMove)
             {
@@ -343,19 +343,19 @@ public class MoverScript : MonoBehaviour
             }
 
 			// Inside the outer 20% of the viewport, moving outward also pushes the camera target.
-			if(input.x >= 1 && pp.x > 0.8f)
+			if(input.x >= 1 && viewportPos.x > 0.8f)
 			{
 				cs.pos += new Vector3(input.x, 0, 0) * actualMoveSpeed * Time.deltaTime;
 			}
-			if(input.x <= -1 && pp.x < 0.2f)
+			if(input.x <= -1 && viewportPos.x < 0.2f)
 			{
 				cs.pos += new Vector3(input.x, 0, 0) * actualMoveSpeed * Time.deltaTime;
 			}
-			if(input.y >= 1 && pp.y > 0.8f)
+			if(input.y >= 1 && viewportPos.y > 0.8f)
 			{
 				cs.pos += new Vector3(0, input.y, 0) * actualMoveSpeed * Time.deltaTime;
 			}
-			if(input.y <= -1 && pp.y < 0.2f)
+			if(input.y <= -1 && viewportPos.y < 0.2f)
 			{
 				cs.pos += new Vector3(0, input.y, 0) * actualMoveSpeed * Time.deltaTime;
 			}

@@ -117,7 +117,7 @@ public class MultipleCamera : MonoBehaviour
         //in the base unity editor 
         //as i am not fond of certain parts of the floor
         //and prefer to go forward more than back for dead gaming
-        Vector3 c = GetCenterPoint() + offset;
+        Vector3 centerPoint = GetCenterPoint() + offset;
 
         //the shaking is done using a sine function
         sinNumber += Time.deltaTime * shakeSpeed;
@@ -136,7 +136,7 @@ public class MultipleCamera : MonoBehaviour
         }
         
         //smooth damp is the easiest way to do a non-linear camera movement
-        Vector3 ye = Vector3.SmoothDamp(transform.position, c, ref velocity, speed);
+        Vector3 ye = Vector3.SmoothDamp(transform.position, centerPoint, ref velocity, speed);
         //we then apply it to our transform so we can see
         transform.position = ye;
 

@@ -51,9 +51,9 @@ public class RoyaleCircle : MonoBehaviour
             {
                 scoreTimer = 0.5f;
                 //it calculates how much points we gain per second through clamping number
-                int xd = Mathf.Clamp(8 - (Mathf.RoundToInt(actualSize)), 0, 100);
-                sc.velvetScore += xd;
-                sc.velvetTick = xd;
+                int points = Mathf.Clamp(8 - (Mathf.RoundToInt(actualSize)), 0, 100);
+                sc.velvetScore += points;
+                sc.velvetTick = points;
             }
 
         }
