@@ -136,9 +136,8 @@ public class MultipleCamera : MonoBehaviour
         }
         
         //smooth damp is the easiest way to do a non-linear camera movement
-        Vector3 ye = Vector3.SmoothDamp(transform.position, centerPoint, ref velocity, speed);
         //we then apply it to our transform so we can see
-        transform.position = ye;
+        transform.position = Vector3.SmoothDamp(transform.position, centerPoint, ref velocity, speed);
 
         //camera bounds.
         if(transform.position.x > 13.2f)

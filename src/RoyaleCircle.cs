@@ -21,8 +21,7 @@ public class RoyaleCircle : MonoBehaviour
     void Start()
     {
         //we randomize its starting position so it doesnt start off as dead in the centre all the time
-        Vector3 pp = new Vector3(Random.Range(-33f, 33f), Random.Range(-14.2f, 17.1f));
-        transform.position = pp;
+        transform.position = new Vector3(Random.Range(-33f, 33f), Random.Range(-14.2f, 17.1f));
     }
 
     //this function is used to reset the circle when the player fell, and wants to shrink again
@@ -69,8 +68,7 @@ public class RoyaleCircle : MonoBehaviour
             //if its is hitting its maximum limit, we then move it to a new position and shrink it again
             if(actualSize > 16.9f)
             {
-                Vector3 pp = new Vector3(Random.Range(-33f, 33f), Random.Range(-14.2f, 17.1f));
-                transform.position = pp;
+                transform.position = new Vector3(Random.Range(-33f, 33f), Random.Range(-14.2f, 17.1f));
                 shrinking = true;
             }
         }
