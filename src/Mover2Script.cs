@@ -18,7 +18,7 @@ public class Mover2Script : MonoBehaviour
     private SpriteRenderer sr;
     private Animator a;
 
-    private Image i;
+    private Image staminaBar;
 
     /// <summary>
     /// False while knocked down, until enough keys are mashed.
@@ -73,7 +73,7 @@ public class Mover2Script : MonoBehaviour
         // FollowOley is looked up with no null check, so it must be in the scene.
         fOley.GetComponent<FollowVelve>().velve = this.gameObject;
 
-        i = GameObject.Find("p2stamina").GetComponent<Image>();
+        staminaBar = GameObject.Find("p2stamina").GetComponent<Image>();
 
         cameraObject = GameObject.Find("Main Camera");
         cam = cameraObject.GetComponent<Camera>();
@@ -325,7 +325,7 @@ public class Mover2Script : MonoBehaviour
 
             transform.Translate(input * actualMoveSpeed * Time.deltaTime);
 
-            i.fillAmount = sprintEnergy / 1;
+            staminaBar.fillAmount = sprintEnergy / 1;
         }  else 
         {
             // Dead runners are drawn above everyone; after reviveTimer runs out the controller

@@ -32,7 +32,7 @@ public class Mover3Script : MonoBehaviour
     float reviveTimer = 4f;
     public GameObject deadSound, powerSound;
 
-    Image i;
+    Image staminaBar;
 
     //invincpower up
     float invincibleTimer = 3f;
@@ -66,7 +66,7 @@ public class Mover3Script : MonoBehaviour
 
         fSheep.GetComponent<FollowVelve>().velve = this.gameObject;
 
-        i = GameObject.Find("p3stamina").GetComponent<Image>();
+        staminaBar = GameObject.Find("p3stamina").GetComponent<Image>();
 
         //getting our camera and checking its camera script
         cameraObject = GameObject.Find("Main Camera");
@@ -378,7 +378,7 @@ public class Mover3Script : MonoBehaviour
             //player moves at the desired Move SPeed
             transform.Translate(input * actualMoveSpeed * Time.deltaTime);
 
-            i.fillAmount = sprintEnergy/1f;
+            staminaBar.fillAmount = sprintEnergy/1f;
 
         }
 

@@ -32,7 +32,7 @@ public class MoverScript : MonoBehaviour
     float reviveTimer = 4f;
     public GameObject deadSound, powerSound;
 
-    Image i;
+    Image staminaBar;
 
     //invincpower up
     float invincibleTimer = 3f;
@@ -65,7 +65,7 @@ public class MoverScript : MonoBehaviour
 
         fVelve.GetComponent<FollowVelve>().velve = this.gameObject;
 
-        i = GameObject.Find("p1stamina").GetComponent<Image>();
+        staminaBar = GameObject.Find("p1stamina").GetComponent<Image>();
 
         //getting our camera and checking its camera script
         cameraObject = GameObject.Find("Main Camera");
@@ -365,7 +365,7 @@ public class MoverScript : MonoBehaviour
 
 
 
-            i.fillAmount = sprintEnergy/1f;
+            staminaBar.fillAmount = sprintEnergy/1f;
 
         }
 
