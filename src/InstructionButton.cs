@@ -26,8 +26,8 @@ public class InstructionButton : MonoBehaviour
 
         // A click outside the rectangle between the tl and br corner markers closes the panel.
         if (Input.GetMouseButtonDown(0)) {
-            Vector2 mp = GameObject.Find("Main Camera").GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
-            if (mp.x < tl.transform.position.x || mp.x > br.transform.position.x || mp.y > tl.transform.position.y || mp.y < br.transform.position.y) {
+            Vector2 mousePos = GameObject.Find("Main Camera").GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
+            if (mousePos.x < tl.transform.position.x || mousePos.x > br.transform.position.x || mousePos.y > tl.transform.position.y || mousePos.y < br.transform.position.y) {
                 if (instructionsOpen) {
                     instructions.SetActive(false);
                     instructionsOpen = false;
